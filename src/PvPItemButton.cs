@@ -60,6 +60,7 @@ public class PvPItemButton : MonoBehaviour
 
     public void OnClickMatch()
     {
+        SingletonMono<UIManager>.Instance.SetPvPButtonsDisable();
         // Hearts are checked here but spent only in OnOpponentFoundEvent, after an opponent is
         // found.
         if (Singleton<DataManager>.Instance.IsConsumeableAsset(AssetType.Heart, needHeart) == true)
@@ -167,7 +168,7 @@ public class PvPItemButton : MonoBehaviour
         SoundManager.instance.playSound("button", 1);
         SingletonMono<GameManager>.Instance.SearchingOpponent();
         // Subscribe before the request so a quick reply is not missed. The handler unsubscribes
-        // only on success.
+        // on both paths.
         WWWManager.opponentFoundEvent += new OpponentFoundEventHandler(OnOpponentFoundEvent);
         SingletonMono<WWWManager>.Instance.GetOpponent(pvpType);
     }
@@ -183,6 +184,7 @@ public class PvPItemButton : MonoBehaviour
 
     void OnOpponentFoundEvent(UserData opponent)
     {
+        WWWManager.opponentFoundEvent -= new OpponentFoundEventHandler(OnOpponentFoundEvent);
         if (opponent != null)
         {
             // The heart cost and the battle-delay timestamp are charged only once an opponent
@@ -192,8 +194,6 @@ public class PvPItemButton : MonoBehaviour
 
             Singleton<DataManager>.Instance.opponentUserData = opponent;
             SingletonMono<UIManager>.Instance.ShowPvPContainer(this);
-
-            WWWManager.opponentFoundEvent -= new OpponentFoundEventHandler(OnOpponentFoundEvent);
 
             Debug.Log("My power3:" + Singleton<DataManager>.Instance.userData.PvP3Power
                 + ",power5:" + Singleton<DataManager>.Instance.userData.PvP5Power
@@ -207,7 +207,6 @@ public class PvPItemButton : MonoBehaviour
         {
             SingletonMono<UIManager>.Instance.ShowConfirmPopup(ConfirmPopupType.NotFoundOpponent);
             ResetButton();
-            // On failure the handler stays subscribed to opponentFoundEvent.
             SingletonMono<GameManager>.Instance.searchingOpponent = false;
         }
     }

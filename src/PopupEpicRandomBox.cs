@@ -1,0 +1,7 @@
+public class PopupEpicRandomBox : PopupRandomBox
+{
+    public void Show()
+    {
+        Show(Singleton<ItemData>.Instance.GetItemList(ItemType.Equipment, ItemQuality.Epic));
+    }
+}

@@ -1,0 +1,20 @@
+/// <summary>
+/// A plain class made on its first use and shared from then on.
+/// </summary>
+public class Singleton<T> where T : class, new()
+{
+    static T instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new T();
+            }
+
+            return instance;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+public class UserRankingData
+{
+    public int ranking;
+    public string userID;
+    public string userName;
+    public int rating;
+}
