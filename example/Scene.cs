@@ -84,7 +84,7 @@ public static class Scene
     /// Adds the component on a new child of parent (on parent itself when name is null), with a
     /// child widget for each of its public widget fields.
     /// </summary>
-    static T Add<T>(GameObject parent, string name) where T : Component
+    public static T Add<T>(GameObject parent, string name) where T : Component
     {
         return (T)Add(typeof(T), parent, name);
     }
