@@ -21,14 +21,8 @@ public static class Scene
         Popup<PopupNewSeasonLadderReward>(popups, "PopupNewSeasonLadderReward");
         Popup<GameOverPopup>(popups, "GameOverPopup");
         Popup<Transform>(popups, "PopupPvP");
-        foreach (string name in new[] { "PopupEpicRandomBox", "PopupLegendRandomBox" })
-        {
-            GameObject popup = name == "PopupEpicRandomBox" ? Popup<PopupEpicRandomBox>(popups, name) : Popup<PopupLegendRandomBox>(popups, name);
-            for (int i = 0; i < 3; i++)
-            {
-                Add<RandomItemInfo>(popup.transform.Find("Popup").gameObject, "Item" + i);
-            }
-        }
+        RandomBoxPopup(Popup<PopupEpicRandomBox>(popups, "PopupEpicRandomBox"));
+        RandomBoxPopup(Popup<PopupLegendRandomBox>(popups, "PopupLegendRandomBox"));
 
         Add<ItemTooltip>(root, "ItemTooltip");
         Add<GameTooltip>(root, "GameTooltip");
@@ -70,6 +64,14 @@ public static class Scene
         GameObject popup = Add<T>(parent, name).gameObject;
         Add<Transform>(popup, "Popup").gameObject.SetActive(false);
         return popup;
+    }
+
+    static void RandomBoxPopup(GameObject popup)
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            Add<RandomItemInfo>(popup.transform.Find("Popup").gameObject, "Item" + i);
+        }
     }
 
     static void PvPButton(GameObject parent, string name, PvPType pvpType)
