@@ -49,9 +49,9 @@ public class ItemInfo
         // Copy Attribute
         newItem = (ItemInfo)MemberwiseClone();
         // MemberwiseClone already copies the event delegate, so the clone starts with the same
-        // subscribers; this line only subtracts the delegate from the clone's own field, and
-        // statAddList is shared with the source, not copied.
+        // subscribers; this line only subtracts the delegate from the clone's own field.
         newItem.removeItemEvent -= removeItemEvent;
+        newItem.statAddList = new List<StatAddInfo>(statAddList);
 
         return newItem;
     }

@@ -74,7 +74,7 @@ public class PurchasePopup2 : MonoBehaviour
             {
                 SingletonMono<RuneInventory>.Instance.DoExpand();
             }
-            else if (caller == null)
+            else if (caller == null || caller is GameOverPopup)
             {
                 Singleton<DataManager>.Instance.IncreaseAsset(AssetType.Heart, heartAmount, AssetGainReason.ChangeInStore);
             }
@@ -168,7 +168,7 @@ public class PurchasePopup2 : MonoBehaviour
             needAmount = SingletonMono<RuneInventory>.Instance.GetJewelAmountForSlotExpand();
             content.text = Locale.Text("Do you want to expand your rune slot?");
         }
-        else if (caller == null)
+        else if (caller == null || caller is GameOverPopup)
         {
             heartAmount = 1;
             needAmount = DataManager.GetJewelAmountByAsset(AssetType.Heart, heartAmount);

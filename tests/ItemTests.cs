@@ -139,14 +139,15 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void ACloneIsNotRemovedWithItsSource()
+    public void ACloneHasItsOwnStatsAndIsNotRemovedWithItsSource()
     {
         ItemInfo sword = NewItem(ItemID.ShortSword);
         Inventory.AddItem(sword);
         ItemInfo clone = sword.Clone();
         clone.RemoveItem();
         Assert.Single(Inventory.items);
-        Assert.Same(sword.statAddList, clone.statAddList);
+        clone.AddStat(new StatAddInfo(StatType.Attack, 1f, 1, IncreaseType.Value));
+        Assert.Equal(2, sword.statAddList.Count);
         sword.RemoveItem();
         Assert.Empty(Inventory.items);
     }

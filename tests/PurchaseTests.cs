@@ -72,8 +72,14 @@ public class PurchaseTests : GameTest
         Assert.Equal(50, Data.GetAsset(AssetType.Jewel));
         Assert.True(IsOpen("PopupPurchase3"));
 
-        // The game over popup has no price of its own: the last one shown stands.
+        // The game over popup buys a heart at its own price, not the slot's.
         GameOverPopup gameOver = Find<GameOverPopup>("/UI Root/Popup/GameOverPopup");
+        SingletonMono<UIManager>.Instance.ShowPopup(PopupType.Purchase2, gameOver);
+        Assert.Equal("10", Text(popup + "/amount"));
+        Click(popup, "OnClickPurchase");
+        Assert.Equal(6, Data.GetAsset(AssetType.Heart));
+        Assert.Equal(40, Data.GetAsset(AssetType.Jewel));
+        Data.ConsumeAsset(AssetType.Jewel, 40);
         SingletonMono<UIManager>.Instance.ShowPopup(PopupType.Purchase2, gameOver);
         Click(popup, "OnClickPurchase");
         Assert.False(gameOver.retryButton.isEnabled);
