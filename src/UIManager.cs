@@ -101,15 +101,7 @@ public class UIManager : SingletonMono<UIManager>
     public void ShowPvPContainer(PvPItemButton button)
     {
         UserData opponentData = Singleton<DataManager>.Instance.opponentUserData;
-        int power = opponentData.PvP3Power;
-        if (button.pvpType == PvPType.PVP5)
-        {
-            power = opponentData.PvP5Power;
-        }
-        else if (button.pvpType == PvPType.PVP8)
-        {
-            power = opponentData.PvP8Power;
-        }
+        int power = opponentData.GetBattlePower(Singleton<DataManager>.Instance.GetNeedPvPUnitCount(button.pvpType));
 
         opponent.text = string.Format("{0} ({1} {2})", opponentData.userName, Locale.Text("Power"), power);
         PopupAnimation(GameObject.Find("/UI Root/Popup/PopupPvP/Popup"), PopupAnimationType.Open);

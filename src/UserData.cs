@@ -40,7 +40,7 @@ public class UserData
     /// <summary>
     /// Power of the unitCount strongest units.
     /// </summary>
-    int GetBattlePower(int unitCount)
+    public int GetBattlePower(int unitCount)
     {
         return units.OrderByDescending(unit => unit.power).Take(unitCount).Sum(unit => unit.power);
     }
