@@ -42,12 +42,8 @@ public class ItemInfo
 
     public ItemInfo Clone()
     {
-        // This instance is replaced at once by the memberwise copy below; only the copy is
-        // returned.
-        ItemInfo newItem = new ItemInfo();
-
         // Copy Attribute
-        newItem = (ItemInfo)MemberwiseClone();
+        ItemInfo newItem = (ItemInfo)MemberwiseClone();
         // MemberwiseClone already copies the event delegate, so the clone starts with the same
         // subscribers; this line only subtracts the delegate from the clone's own field.
         newItem.removeItemEvent -= removeItemEvent;
@@ -190,7 +186,7 @@ public class ItemInfo
     {
         // Range over ints excludes the upper bound, so index is 0 to 4: Jewel one time in five,
         // Gold otherwise.
-        int index = UnityEngine.Random.Range(0, 5);
+        int index = Random.Range(0, 5);
 
         if(index == 0)
         {
