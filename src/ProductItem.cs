@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class ProductItem : MonoBehaviour {
 
-    public ItemID itemID;   // if (itemID == 0), it means rare item.
+    public ItemID itemID;   // ItemID.None means the rare item.
 
     public UILabel title;
     public UISprite icon;
@@ -29,10 +29,10 @@ public class ProductItem : MonoBehaviour {
         {
             if (!getButton.isEnabled)
             {
-                // The rare item (itemID 0) shares one "RareItem" key, and every other item is
+                // The rare item (ItemID.None) shares one "RareItem" key, and every other item is
                 // keyed by its enum name. Init and OnClickGet must use the same keys.
                 string date = PlayerPrefs.GetString("RareItem");
-                if (itemID != 0)
+                if (itemID != ItemID.None)
                     date = PlayerPrefs.GetString(itemID.ToString());
 
                 // The interval is passed in seconds. For the rare item that is 1440 min * 60 =
@@ -55,7 +55,7 @@ public class ProductItem : MonoBehaviour {
 
     public void Init()
     {
-        if (itemID == 0)
+        if (itemID == ItemID.None)
         {
             string date = PlayerPrefs.GetString("RareItem");
             // An empty stored date means the item was never collected, so it is available right
@@ -101,7 +101,7 @@ public class ProductItem : MonoBehaviour {
 
     public void OnClickGet()
     {
-        if (itemID == 0)
+        if (itemID == ItemID.None)
         {
             ItemInfo item = Singleton<ItemData>.Instance.GetRandomRareItem();
             // The timestamp is written only after the inventory check passes, so a full inventory
@@ -148,14 +148,14 @@ public class ProductItem : MonoBehaviour {
     /// </summary>
     int GetProduceTimeMin()
     {
-        int to = 60;
-        if (itemID == 0)
+        int produceTimeMin = 60;
+        if (itemID == ItemID.None)
         {
-            to *= 24;
+            produceTimeMin *= 24;
         }
         else if (itemID == ItemID.Substance1 || itemID == ItemID.Reagent1)
-            to *= 2;
+            produceTimeMin *= 2;
 
-        return to;
+        return produceTimeMin;
     }
 }
