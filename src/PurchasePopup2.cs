@@ -129,12 +129,11 @@ public class PurchasePopup2 : MonoBehaviour
         else if (caller is UpgradeButton)
         {
             // Missing gold. For example, needing 500 while holding 200 gives 300, which is
-            // converted to a jewel price. The local variable hides the field until it is assigned
-            // below.
-            int needAmount = GetUpgradeButton().GetNeedAmount() - Singleton<DataManager>.Instance.GetAsset(AssetType.Gold);
-            this.needAmount = DataManager.GetJewelAmountByAsset(AssetType.Gold, needAmount);
-            // The shown text uses the local gold shortfall, not the jewel price.
-            content.text = string.Format(Locale.Text("Do you want to buy the {0} gold?"), needAmount);
+            // converted to a jewel price.
+            int needGold = GetUpgradeButton().GetNeedAmount() - Singleton<DataManager>.Instance.GetAsset(AssetType.Gold);
+            needAmount = DataManager.GetJewelAmountByAsset(AssetType.Gold, needGold);
+            // The shown text uses the gold shortfall, not the jewel price.
+            content.text = string.Format(Locale.Text("Do you want to buy the {0} gold?"), needGold);
 
             needToConsumeGold = Singleton<DataManager>.Instance.GetAsset(AssetType.Gold);
         }
