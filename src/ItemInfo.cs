@@ -290,7 +290,7 @@ public class ItemInfo
         return needCount;
     }
 
-    public int GetNeedMeterialCount()
+    public int GetNeedMaterialCount()
     {
         // Worked number: a level 3 Legend item needs 3 * 2 * 7 = 42 material; Normal uses the bare
         // level * 2.
@@ -541,7 +541,7 @@ public class ItemInfo
         return ItemID.Substance1;
     }
 
-    public ItemID GetNeedRegeantItemID()
+    public ItemID GetNeedReagentItemID()
     {
         return ItemID.Reagent1;
     }

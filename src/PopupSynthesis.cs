@@ -24,7 +24,7 @@ public class PopupSynthesis : SingletonMono<PopupSynthesis>
         {
             chance.text = $"{GetSuccessPercentage():F1}%";
             need.text = string.Format("{0} x{1}, {2} x{3}",
-                Singleton<ItemData>.Instance.GetItem(item.GetNeedRegeantItemID()).GetItemName(), item.GetNeedReagentCount(),
+                Singleton<ItemData>.Instance.GetItem(item.GetNeedReagentItemID()).GetItemName(), item.GetNeedReagentCount(),
                 Singleton<ItemData>.Instance.GetItem(item.GetNeedSubstanceItemID()).GetItemName(), item.GetNeedSubstanceCount());
         }
 
@@ -45,7 +45,7 @@ public class PopupSynthesis : SingletonMono<PopupSynthesis>
         }
 
         Inventory inventory = SingletonMono<Inventory>.Instance;
-        int shortCount = inventory.GetShortCount(item.GetNeedRegeantItemID(), item.GetNeedReagentCount())
+        int shortCount = inventory.GetShortCount(item.GetNeedReagentItemID(), item.GetNeedReagentCount())
             + inventory.GetShortCount(item.GetNeedSubstanceItemID(), item.GetNeedSubstanceCount());
         if (shortCount > 0)
         {
@@ -68,7 +68,7 @@ public class PopupSynthesis : SingletonMono<PopupSynthesis>
 
     void Synthesis()
     {
-        SingletonMono<Inventory>.Instance.ConsumeItem(item.GetNeedRegeantItemID(), item.GetNeedReagentCount());
+        SingletonMono<Inventory>.Instance.ConsumeItem(item.GetNeedReagentItemID(), item.GetNeedReagentCount());
         SingletonMono<Inventory>.Instance.ConsumeItem(item.GetNeedSubstanceItemID(), item.GetNeedSubstanceCount());
         if (Random.Range(0f, 100f) < GetSuccessPercentage())
         {

@@ -20,7 +20,7 @@ public class PopupUpgrade : SingletonMono<PopupUpgrade>
         itemName.text = $"{item.GetItemNameBBCode()} {item.GetCountText()}";
         chance.text = $"{item.GetBaseUpgradeSuccessPercentage():F0}%";
         need.text = string.Format("{0} x{1}, {2} x{3}",
-            Singleton<ItemData>.Instance.GetItem(item.GetNeedMaterialItemID()).GetItemName(), item.GetNeedMeterialCount(),
+            Singleton<ItemData>.Instance.GetItem(item.GetNeedMaterialItemID()).GetItemName(), item.GetNeedMaterialCount(),
             Singleton<ItemData>.Instance.GetItem(item.GetNeedEssenceItemID()).GetItemName(), item.GetNeedEssenceCount());
         SingletonMono<UIManager>.Instance.PopupAnimation(transform.Find("Popup").gameObject, PopupAnimationType.Open);
     }
@@ -34,7 +34,7 @@ public class PopupUpgrade : SingletonMono<PopupUpgrade>
         }
 
         Inventory inventory = SingletonMono<Inventory>.Instance;
-        int shortCount = inventory.GetShortCount(item.GetNeedMaterialItemID(), item.GetNeedMeterialCount())
+        int shortCount = inventory.GetShortCount(item.GetNeedMaterialItemID(), item.GetNeedMaterialCount())
             + inventory.GetShortCount(item.GetNeedEssenceItemID(), item.GetNeedEssenceCount());
         if (shortCount > 0)
         {
@@ -57,7 +57,7 @@ public class PopupUpgrade : SingletonMono<PopupUpgrade>
 
     void Upgrade()
     {
-        SingletonMono<Inventory>.Instance.ConsumeItem(item.GetNeedMaterialItemID(), item.GetNeedMeterialCount());
+        SingletonMono<Inventory>.Instance.ConsumeItem(item.GetNeedMaterialItemID(), item.GetNeedMaterialCount());
         SingletonMono<Inventory>.Instance.ConsumeItem(item.GetNeedEssenceItemID(), item.GetNeedEssenceCount());
         if (Random.Range(0f, 100f) < item.GetBaseUpgradeSuccessPercentage())
         {

@@ -28,7 +28,7 @@ public class RankingItem : MonoBehaviour
         }
     }
 
-    public void SetData(UserRankingData userData, PvPType pvpType, bool gloabl = false)
+    public void SetData(UserRankingData userData, PvPType pvpType, bool global = false)
     {
         this.userData = userData;
         ranking.text = userData.ranking.ToString();
@@ -40,7 +40,7 @@ public class RankingItem : MonoBehaviour
         {
             frame.color = new Color(98f / 255, 255f / 255, 242f / 255);
         }
-        else if (userData.ranking <= 3 && gloabl && pvpType == PvPType.PVP3)
+        else if (userData.ranking <= 3 && global && pvpType == PvPType.PVP3)
         {
             frame.color = new Color(1, 246f / 255, 120f / 255);
         }
